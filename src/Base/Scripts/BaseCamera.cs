@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Base
+{
+    public class BaseCamera : BaseMonoBehaviour
+    {
+
+    }
+}
