@@ -174,7 +174,7 @@ namespace Base
             while (musicAudioSource.isPlaying && musicAudioSource.volume > 0)
             {
                 musicAudioSource.volume -= delta * 0.1f;
-                yield return StartCoroutine(BaseQuick.WaitTime(0.1f));
+                yield return StartCoroutine(BaseQuick.WaitTime(0.1f, false));
             }
             musicAudioSource.volume = 0;
             musicAudioSource.Stop();
@@ -195,7 +195,7 @@ namespace Base
             while (musicAudioSource.isPlaying && musicAudioSource.volume < changeMusicData.volume)
             {
                 musicAudioSource.volume += delta * 0.1f;
-                yield return StartCoroutine(BaseQuick.WaitTime(0.1f));
+                yield return StartCoroutine(BaseQuick.WaitTime(0.1f, false));
             }
             musicAudioSource.volume = changeMusicData.volume;
         }

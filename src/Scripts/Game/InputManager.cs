@@ -1,0 +1,8 @@
+using Base;
+
+namespace Game
+{
+  public class InputManager : BaseInputManager<InputManager>
+  {
+  }
+}

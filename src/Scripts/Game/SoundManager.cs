@@ -1,0 +1,8 @@
+using Base;
+
+namespace Game
+{
+  public class SoundManager : BaseSoundManager<SoundManager>
+  {
+  }
+}
