@@ -782,7 +782,7 @@ namespace Base
 			var t = g.GetComponent<BaseTransition> ();
 			if (t != null && t.transitionOutAvailable)
 			{
-				t.transitionOutDestroy = true;
+				t.transitionOutDestroy = destroyOnEnd;
 				t.StartTransitionOut ();
 				return t.transitionOutWait + t.transitionOutTime;
 			}

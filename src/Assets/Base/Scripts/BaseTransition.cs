@@ -189,6 +189,7 @@ namespace Base
 				component.transitionInTime = time;
 				component.transitionInType = type;
 				component.transitionInWait = wait;
+				component.StartTransitionIn();
 			}
 
 			return component;
@@ -211,12 +212,13 @@ namespace Base
 				component = g.AddComponent<BaseTransition>();
 			}
 
-			if (!component.onTransitionIn)
+			if (!component.onTransitionOut)
 			{
 				component.transitionOutTime = time;
 				component.transitionOutType = type;
 				component.transitionOutWait = wait;
 				component.transitionOutDestroy = destroy;
+				component.StartTransitionOut();
 			}
 
 			return component;

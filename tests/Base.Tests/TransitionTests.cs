@@ -1,0 +1,274 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Base.Tests
+{
+    public class TransitionTests : SceneTest
+    {
+        // position, Euler angles, scale in x and y (the 2D transition keeps scale as a Vector2) and alpha
+        private static float[] State(GameObject g, float alpha)
+        {
+            Transform t = g.transform;
+            return new[] { t.position.x, t.position.y, t.position.z, t.localEulerAngles.x, t.localEulerAngles.y, t.localEulerAngles.z, t.localScale.x, t.localScale.y, alpha };
+        }
+
+        private static bool Same(float[] a, float[] b, int count = 9) => a.Zip(b, (x, y) => Math.Abs(x - y) < 1e-4f).Take(count).All(same => same);
+
+        private static GameObject Cube()
+        {
+            var g = new GameObject("Cube");
+            g.AddComponent<MeshRenderer>();
+            g.transform.position = new Vector3(1, 2, 3);
+            return g;
+        }
+
+        private static GameObject Sprite2D()
+        {
+            var g = new GameObject("Sprite");
+            g.AddComponent<SpriteRenderer>().sprite = Blank();
+            g.transform.position = new Vector3(1, 2, 0);
+            return g;
+        }
+
+        private static GameObject Panel()
+        {
+            new GameObject("Camera").AddComponent<Camera>();
+            var g = new GameObject("Panel", typeof(RectTransform));
+            g.transform.position = new Vector3(300, 200, 0);
+            return g;
+        }
+
+        // mid-way the object has left its original state (its transform too, but for a fade), then it ends
+        // on the original (in) or inactive (out)
+        private static void CheckType(GameObject g, Func<float> alpha, Action start, bool moves, bool isOut)
+        {
+            float[] original = State(g, alpha());
+            start();
+            Run(5);
+            float[] mid = State(g, alpha());
+            Assert.True(mid[8] > 0 && mid[8] < 1);
+            Assert.Equal(moves, !Same(original, mid, 8));
+            Run(8);
+            if (isOut)
+                Assert.False(g.activeSelf);
+            else
+                Assert.True(Same(original, State(g, alpha())));
+        }
+
+        [Fact]
+        public void TransitionWaitsMovesInThenOutAndIsDestroyed()
+        {
+            GameObject g = Cube();
+            var t = g.AddComponent<BaseTransition>();
+            t.transitionInAutoStart = true;
+            t.transitionInType = BaseTransition.TransitionInType.left;
+            t.transitionInWait = 0.2f;
+            t.transitionInTime = 1;
+            t.transitionOutAutoStart = true;
+            t.transitionOutType = BaseTransition.TransitionOutType.shrink;
+            t.transitionOutTime = 1;
+            t.transitionOutDestroy = true;
+
+            Run(2);
+            Assert.Equal(new Vector3(11, 2, 3).ToString(), g.transform.position.ToString());
+            Assert.Equal(0, g.GetColorAlpha());
+            Run(5);
+            Assert.Equal(6, g.transform.position.x, 3);
+            Assert.Equal(0.5f, g.GetColorAlpha(), 3);
+            Run(6);
+            Assert.Equal(1, g.transform.position.x);
+            Assert.True(t.onTransitionOut);
+            Run(5);
+            Assert.InRange(g.transform.localScale.x, 0.01f, 0.99f);
+            Run(7);
+            Assert.True(g == null);
+        }
+
+        [Theory]
+        [InlineData(BaseTransition.TransitionInType.fade)]
+        [InlineData(BaseTransition.TransitionInType.left)]
+        [InlineData(BaseTransition.TransitionInType.right)]
+        [InlineData(BaseTransition.TransitionInType.down)]
+        [InlineData(BaseTransition.TransitionInType.up)]
+        [InlineData(BaseTransition.TransitionInType.front)]
+        [InlineData(BaseTransition.TransitionInType.back)]
+        [InlineData(BaseTransition.TransitionInType.grow)]
+        [InlineData(BaseTransition.TransitionInType.rotateX)]
+        [InlineData(BaseTransition.TransitionInType.rotateY)]
+        [InlineData(BaseTransition.TransitionInType.rotateZ)]
+        public void EachInTypeEndsOnTheOriginal(BaseTransition.TransitionInType type)
+        {
+            GameObject g = Cube();
+            CheckType(g, g.GetColorAlpha, () => BaseTransition.StartTransitionIn(g, type, 0, 1), type != BaseTransition.TransitionInType.fade, false);
+        }
+
+        [Theory]
+        [InlineData(BaseTransition.TransitionOutType.fade)]
+        [InlineData(BaseTransition.TransitionOutType.left)]
+        [InlineData(BaseTransition.TransitionOutType.right)]
+        [InlineData(BaseTransition.TransitionOutType.down)]
+        [InlineData(BaseTransition.TransitionOutType.up)]
+        [InlineData(BaseTransition.TransitionOutType.front)]
+        [InlineData(BaseTransition.TransitionOutType.back)]
+        [InlineData(BaseTransition.TransitionOutType.shrink)]
+        [InlineData(BaseTransition.TransitionOutType.rotateX)]
+        [InlineData(BaseTransition.TransitionOutType.rotateY)]
+        [InlineData(BaseTransition.TransitionOutType.rotateZ)]
+        public void EachOutTypeEndsInactive(BaseTransition.TransitionOutType type)
+        {
+            GameObject g = Cube();
+            CheckType(g, g.GetColorAlpha, () => BaseTransition.StartTransitionOut(g, type, 0, 1, false), type != BaseTransition.TransitionOutType.fade, true);
+            Assert.True(g != null);
+        }
+
+        [Fact]
+        public void Transition2DFadesTheSpriteOutByItself()
+        {
+            GameObject g = Sprite2D();
+            var t = g.AddComponent<BaseTransition2D>();
+            t.transitionOutAutoStart = true;
+            t.transitionOutType = BaseTransition2D.Transition2DOutType.right;
+            t.transitionOutTime = 1;
+
+            Run(5);
+            Assert.Equal(0.5f, g.GetComponent<SpriteRenderer>().color.a, 3);
+            Assert.Equal(6, g.transform.position.x, 3);
+            Run(5);
+            Assert.False(g.activeSelf);
+            Assert.True(g != null);
+        }
+
+        [Theory]
+        [InlineData(BaseTransition2D.Transition2DInType.fade)]
+        [InlineData(BaseTransition2D.Transition2DInType.left)]
+        [InlineData(BaseTransition2D.Transition2DInType.right)]
+        [InlineData(BaseTransition2D.Transition2DInType.down)]
+        [InlineData(BaseTransition2D.Transition2DInType.up)]
+        [InlineData(BaseTransition2D.Transition2DInType.grow)]
+        [InlineData(BaseTransition2D.Transition2DInType.rotate)]
+        public void Each2DInTypeEndsOnTheOriginal(BaseTransition2D.Transition2DInType type)
+        {
+            GameObject g = Sprite2D();
+            CheckType(g, g.GetColor2DAlha, () => BaseTransition2D.StartTransitionIn(g, type, 0, 1), type != BaseTransition2D.Transition2DInType.fade, false);
+        }
+
+        [Theory]
+        [InlineData(BaseTransition2D.Transition2DOutType.fade)]
+        [InlineData(BaseTransition2D.Transition2DOutType.left)]
+        [InlineData(BaseTransition2D.Transition2DOutType.right)]
+        [InlineData(BaseTransition2D.Transition2DOutType.down)]
+        [InlineData(BaseTransition2D.Transition2DOutType.up)]
+        [InlineData(BaseTransition2D.Transition2DOutType.shrink)]
+        [InlineData(BaseTransition2D.Transition2DOutType.rotate)]
+        public void Each2DOutTypeEndsInactive(BaseTransition2D.Transition2DOutType type)
+        {
+            GameObject g = Sprite2D();
+            CheckType(g, g.GetColor2DAlha, () => BaseTransition2D.StartTransitionOut(g, type, 0, 1, false), type != BaseTransition2D.Transition2DOutType.fade, true);
+        }
+
+        [Fact]
+        public void TransitionUIComesInFromOffScreenThenLeaves()
+        {
+            GameObject g = Panel();
+
+            var t = BaseTransitionUI.StartTransitionIn(g, BaseTransitionUI.TransitionUIInType.left, 0, 1);
+            var group = g.GetComponent<CanvasGroup>();
+            Assert.Equal(Camera.main.pixelWidth + 100 + 10, g.transform.position.x);
+            Assert.Equal(0, group.alpha);
+            Assert.False(group.interactable);
+            Run(11);
+            Assert.Equal(300, g.transform.position.x);
+            Assert.Equal(1, group.alpha);
+            Assert.True(group.interactable);
+
+            t.transitionOutType = BaseTransitionUI.TransitionUIOutType.right;
+            t.transitionOutTime = 1;
+            t.transitionOutDestroy = true;
+            t.StartTransitionOut();
+            Run(5);
+            Assert.InRange(g.transform.position.x, 301, Camera.main.pixelWidth + 110 - 1);
+            Assert.False(group.interactable);
+            Run(6);
+            Assert.True(g == null);
+        }
+
+        [Theory]
+        [InlineData(BaseTransitionUI.TransitionUIInType.fade)]
+        [InlineData(BaseTransitionUI.TransitionUIInType.left)]
+        [InlineData(BaseTransitionUI.TransitionUIInType.right)]
+        [InlineData(BaseTransitionUI.TransitionUIInType.down)]
+        [InlineData(BaseTransitionUI.TransitionUIInType.up)]
+        [InlineData(BaseTransitionUI.TransitionUIInType.grow)]
+        [InlineData(BaseTransitionUI.TransitionUIInType.rotate)]
+        public void EachUIInTypeEndsOnTheOriginal(BaseTransitionUI.TransitionUIInType type)
+        {
+            GameObject g = Panel();
+            var group = g.AddComponent<CanvasGroup>();
+            CheckType(g, () => group.alpha, () => BaseTransitionUI.StartTransitionIn(g, type, 0, 1), type != BaseTransitionUI.TransitionUIInType.fade, false);
+        }
+
+        [Theory]
+        [InlineData(BaseTransitionUI.TransitionUIOutType.fade)]
+        [InlineData(BaseTransitionUI.TransitionUIOutType.left)]
+        [InlineData(BaseTransitionUI.TransitionUIOutType.right)]
+        [InlineData(BaseTransitionUI.TransitionUIOutType.down)]
+        [InlineData(BaseTransitionUI.TransitionUIOutType.up)]
+        [InlineData(BaseTransitionUI.TransitionUIOutType.shrink)]
+        [InlineData(BaseTransitionUI.TransitionUIOutType.rotate)]
+        public void EachUIOutTypeEndsInactive(BaseTransitionUI.TransitionUIOutType type)
+        {
+            GameObject g = Panel();
+            var group = g.AddComponent<CanvasGroup>();
+            CheckType(g, () => group.alpha, () => BaseTransitionUI.StartTransitionOut(g, type, 0, 1, false), type != BaseTransitionUI.TransitionUIOutType.fade, true);
+        }
+
+        [Fact]
+        public void BulkCallsRunEachChildsTransitionAndReturnTheLongest()
+        {
+            var menu = new GameObject("Menu");
+            GameObject title = Sprite2D();
+            title.AddComponent<BaseTransition2D>().transitionOutAvailable = true;
+            GameObject cube = Cube();
+            var cubeTransition = cube.AddComponent<BaseTransition>();
+            cubeTransition.transitionOutAvailable = true;
+            cubeTransition.transitionInWait = cubeTransition.transitionOutWait = 0.5f;
+            var plain = new GameObject("Plain");
+            foreach (GameObject child in new[] { title, cube, plain })
+                child.transform.SetParent(menu.transform);
+            var outside = Cube().AddComponent<BaseTransition>();
+            outside.transitionOutAvailable = true;
+
+            Assert.Equal(1, BaseQuick.ShowAllWithTransition(menu));
+            Assert.True(cubeTransition.onTransitionIn && title.GetComponent<BaseTransition2D>().onTransitionIn);
+            Assert.False(outside.onTransitionIn);
+            Run(11);
+            Assert.Equal(1, BaseQuick.RemoveAllWithTransition(menu));
+            Run(11);
+            Assert.True(title == null && cube == null);
+            Assert.True(plain != null && menu != null && outside.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void RemoveWithTransitionDestroysOnlyWhenAsked()
+        {
+            GameObject kept = Cube();
+            kept.AddComponent<BaseTransition>().transitionOutAvailable = true;
+            GameObject sprite = Sprite2D();
+            var spriteTransition = sprite.AddComponent<BaseTransition2D>();
+            var plain = new GameObject("Plain");
+            var doomed = new GameObject("Doomed");
+
+            Assert.Equal(0.5f, kept.RemoveWithTransition(false, false));
+            spriteTransition.TransitionIn();
+            Assert.Equal(0, plain.RemoveWithTransition(true, false));
+            doomed.RemoveWithTransition(true, true);
+            Run(6);
+
+            Assert.True(kept != null && !kept.activeSelf);
+            Assert.Equal(1, sprite.GetColor2DAlha());
+            Assert.True(plain != null && doomed == null);
+        }
+    }
+}
