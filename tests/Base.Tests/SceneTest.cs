@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -23,5 +25,38 @@ namespace Base.Tests
         // a blank placeholder sprite, one world unit a side
         protected static Sprite Blank() =>
             Sprite.Create(new Texture2D(100, 100), new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f));
+
+        // position, Euler angles, scale in x and y (the 2D transition keeps scale as a Vector2) and alpha
+        protected static float[] State(GameObject g, float alpha)
+        {
+            Transform t = g.transform;
+            return new[] { t.position.x, t.position.y, t.position.z, t.localEulerAngles.x, t.localEulerAngles.y, t.localEulerAngles.z, t.localScale.x, t.localScale.y, alpha };
+        }
+
+        protected static bool Same(float[] a, float[] b, int count = 9) => a.Zip(b, (x, y) => Math.Abs(x - y) < 1e-4f).Take(count).All(same => same);
+
+        protected static GameObject Cube()
+        {
+            var g = new GameObject("Cube");
+            g.AddComponent<MeshRenderer>();
+            g.transform.position = new Vector3(1, 2, 3);
+            return g;
+        }
+
+        protected static GameObject Sprite2D()
+        {
+            var g = new GameObject("Sprite");
+            g.AddComponent<SpriteRenderer>().sprite = Blank();
+            g.transform.position = new Vector3(1, 2, 0);
+            return g;
+        }
+
+        protected static GameObject Panel()
+        {
+            new GameObject("Camera").AddComponent<Camera>();
+            var g = new GameObject("Panel", typeof(RectTransform));
+            g.transform.position = new Vector3(300, 200, 0);
+            return g;
+        }
     }
 }

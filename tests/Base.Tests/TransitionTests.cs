@@ -7,39 +7,6 @@ namespace Base.Tests
 {
     public class TransitionTests : SceneTest
     {
-        // position, Euler angles, scale in x and y (the 2D transition keeps scale as a Vector2) and alpha
-        private static float[] State(GameObject g, float alpha)
-        {
-            Transform t = g.transform;
-            return new[] { t.position.x, t.position.y, t.position.z, t.localEulerAngles.x, t.localEulerAngles.y, t.localEulerAngles.z, t.localScale.x, t.localScale.y, alpha };
-        }
-
-        private static bool Same(float[] a, float[] b, int count = 9) => a.Zip(b, (x, y) => Math.Abs(x - y) < 1e-4f).Take(count).All(same => same);
-
-        private static GameObject Cube()
-        {
-            var g = new GameObject("Cube");
-            g.AddComponent<MeshRenderer>();
-            g.transform.position = new Vector3(1, 2, 3);
-            return g;
-        }
-
-        private static GameObject Sprite2D()
-        {
-            var g = new GameObject("Sprite");
-            g.AddComponent<SpriteRenderer>().sprite = Blank();
-            g.transform.position = new Vector3(1, 2, 0);
-            return g;
-        }
-
-        private static GameObject Panel()
-        {
-            new GameObject("Camera").AddComponent<Camera>();
-            var g = new GameObject("Panel", typeof(RectTransform));
-            g.transform.position = new Vector3(300, 200, 0);
-            return g;
-        }
-
         // mid-way the object has left its original state (its transform too, but for a fade), then it ends
         // on the original (in) or inactive (out)
         private static void CheckType(GameObject g, Func<float> alpha, Action start, bool moves, bool isOut)

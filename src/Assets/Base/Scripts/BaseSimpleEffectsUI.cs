@@ -446,7 +446,6 @@ namespace Base
 			{
 				RestoreOriginal();
 				onEffect = false;
-				endFunc = null;
 			}
 		}
 		#endregion

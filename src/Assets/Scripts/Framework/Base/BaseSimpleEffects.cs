@@ -320,7 +320,6 @@ namespace Base
 			{
 				RestoreOriginal();
 				onEffect = false;
-				endFunc = null;
 			}
 		}
     }

@@ -80,8 +80,8 @@ namespace Base
 				case EffectType.fadein:		// fadein alpha from 0 to 1 (or to the initial alpha if it's not 0)
 					alphaChange = true;
 					remainingTime = time;
-					if(this.GetColorAlpha() <= 0f) originalAlpha = 1f;
-					ChangeColorAlpha(0f);
+					if(this.GetColor2DAlpha() <= 0f) originalAlpha = 1f;
+					ChangeColor2DAlpha(0f);
 				break;
 				case EffectType.fadeout:	// we change alpha so restore initial alpha
 					alphaChange = true;
@@ -117,7 +117,7 @@ namespace Base
 					case EffectType.fadein:		// fadein alpha from 0 to 1 (or to the initial alpha if it's not 0)
 						if(remainingTime > 0)
 						{
-							ChangeColorAlpha(GetColorAlpha() + (useScaledTime?Time.deltaTime:Time.unscaledDeltaTime) * (originalAlpha / time));
+							ChangeColor2DAlpha(GetColor2DAlpha() + (useScaledTime?Time.deltaTime:Time.unscaledDeltaTime) * (originalAlpha / time));
 						}
 						else 
 						{
@@ -129,7 +129,7 @@ namespace Base
 					case EffectType.fadeout:	// fade alpha from initial to 0
 						if(remainingTime > 0)
 						{
-							ChangeColorAlpha(GetColorAlpha() - (useScaledTime?Time.deltaTime:Time.unscaledDeltaTime) * (originalAlpha / time));
+							ChangeColor2DAlpha(GetColor2DAlpha() - (useScaledTime?Time.deltaTime:Time.unscaledDeltaTime) * (originalAlpha / time));
 						}
 						else 
 						{
@@ -142,10 +142,10 @@ namespace Base
 					case EffectType.flash:		// ping pong alpha from initial to half to initial
 						if(remainingTime <= 0)
 						{
-							if(first) ChangeColorAlpha(originalAlpha / 2);
+							if(first) ChangeColor2DAlpha(originalAlpha / 2);
 							else 
 							{
-								ChangeColorAlpha(originalAlpha);
+								ChangeColor2DAlpha(originalAlpha);
 								count--;
 							}
 							
@@ -165,7 +165,7 @@ namespace Base
 						else
 						{
 							float alphaDelta = (useScaledTime?Time.deltaTime:Time.unscaledDeltaTime) * ((originalAlpha / 2) / (time / 2));
-							ChangeColorAlpha(GetColorAlpha() + ((first)?-alphaDelta:alphaDelta));
+							ChangeColor2DAlpha(GetColor2DAlpha() + ((first)?-alphaDelta:alphaDelta));
 						}
 					break;
 					case EffectType.pulse:		// pulse size from x% up/down to normal for "time" seconds
@@ -243,7 +243,7 @@ namespace Base
 			originalAngle = this.transform.localEulerAngles.z;
 			originalPos = (Vector2)(1 * this.transform.position);
 			originalScale = (Vector2)(1 * this.transform.localScale);
-			originalAlpha = GetColorAlpha();					
+			originalAlpha = GetColor2DAlpha();					
 			onEffect = true;
 		}
 	
@@ -253,7 +253,7 @@ namespace Base
 			if(angleChange)	this.transform.localEulerAngles = new Vector3(0, 0, originalAngle);
 			if(posChange) ChangePosXY(originalPos);
 			if(scaleChange) ChangeScaleXY(originalScale);
-			if(alphaChange) ChangeColorAlpha(originalAlpha);
+			if(alphaChange) ChangeColor2DAlpha(originalAlpha);
 		}
 
 		// stop the effect in place
@@ -263,7 +263,6 @@ namespace Base
 			{
 				RestoreOriginal();
 				onEffect = false;
-				endFunc = null;
 			}
 		}
 	}

@@ -1,0 +1,67 @@
+using UnityEngine;
+using Xunit;
+
+namespace Base.Tests
+{
+    public class TravelTests : SceneTest
+    {
+        private const float frame = 1 / 60f;
+
+        // a travel counted in time moves a whole frame at a time, so it lands within one frame's move
+        private static void Near(Vector3 expected, GameObject g, float tolerance) =>
+            Assert.True(Vector3.Distance(expected, g.transform.position) <= tolerance, $"{g.transform.position} is not within {tolerance} of {expected}");
+
+        [Fact]
+        public void TravelArrivesWithSpeedAndCallsItsEndOnArrival()
+        {
+            var ship = new GameObject("Ship");
+            int ends = 0;
+
+            BaseTravel.ToPositionWithSpeed(ship, new Vector3(3, 4, 0), 5, () => ends++);
+            Run(30, frame);
+            Near(new Vector3(1.5f, 2, 0), ship, 5 * frame);
+            Assert.Equal(0, ends);
+            Run(32, frame);
+            Near(new Vector3(3, 4, 0), ship, 5 * frame);
+            Assert.Equal(1, ends);
+        }
+
+        [Fact]
+        public void EachWayOfTravellingArrivesOrKeepsGoing()
+        {
+            var target = new GameObject("Target");
+            target.transform.position = new Vector3(0, 10, 0);
+            GameObject inTime = new GameObject("InTime"), speedInTime = new GameObject("SpeedInTime"), toTarget = new GameObject("ToTarget"),
+                toTargetInTime = new GameObject("ToTargetInTime"), drifter = new GameObject("Drifter");
+            int ends = 0;
+
+            BaseTravel.ToPositionInTime(inTime, new Vector3(6, 8, 0), 1, () => ends++);
+            BaseTravel.WithSpeedInTime(speedInTime, Vector3.one, 2, 1, () => ends++);
+            BaseTravel.ToTargetWithSpeed(toTarget, target, 20, () => ends++);
+            BaseTravel.ToTargetInTime(toTargetInTime, target, 1, () => ends++);
+            BaseTravel.WithSpeed(drifter, Vector2.up, 1, () => ends++);
+            Run(90, frame);
+
+            Near(new Vector3(6, 8, 0), inTime, 10 * frame);
+            Near(Vector3.one * 2 / Vector3.one.magnitude, speedInTime, 2 * frame);
+            Near(target.transform.position, toTarget, 0.1f);
+            Near(target.transform.position, toTargetInTime, 1e-3f);
+            Near(new Vector3(0, 1.5f, 0), drifter, 1e-3f);
+            Assert.Equal(4, ends);
+        }
+
+        [Fact]
+        public void TravelInTimeToATargetLandsOnItAtAnyFrameRate()
+        {
+            foreach (float step in new[] { 0.1f, 0.125f, frame })
+            {
+                var target = new GameObject("Target");
+                target.transform.position = new Vector3(3, 4, 0);
+                var ship = new GameObject("Ship");
+                BaseTravel.ToTargetInTime(ship, target, 1);
+                Run((int)(1.5f / step), step);
+                Near(target.transform.position, ship, 1e-3f);
+            }
+        }
+    }
+}
