@@ -40,7 +40,7 @@ namespace Base
         inputListener = gameObject.AddComponent<BaseInputListener>();
       }
       meshRenderer = GetComponent<MeshRenderer>();
-      startPos = new Vector2(transform.position.x, transform.position.y);
+      startPos = transform.position;
       if (meshRenderer != null) {
         meshRenderer.enabled = false;
       }

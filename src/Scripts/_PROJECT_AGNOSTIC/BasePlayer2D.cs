@@ -59,10 +59,10 @@ namespace Base
         } else {
           if (invulnerable && currentInvulnerableCooldown <= 0) {
             invulnerable = false;
-            ChangeColorAlpha(1, false);
+            ChangeColor2DAlpha(1, false);
           } else if (invulnerable) {
             currentInvulnerableCooldown -= Time.deltaTime;
-            ChangeColorAlpha(0.5f, false);
+            ChangeColor2DAlpha(0.5f, false);
           }
           if (inputListener.ShouldReactToInput()) {
             ManageInput ();
