@@ -92,8 +92,6 @@ namespace UnityEngine
         public static Color white => new Color(1, 1, 1);
         public static Color red => new Color(1, 0, 0);
         public static Color green => new Color(0, 1, 0);
-
-        public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
     }
 
     public struct Bounds
@@ -174,7 +172,7 @@ namespace UnityEngine
         public static void InitState(int seed) => random = new System.Random(seed);
 
         // max is left out
-        public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
+        public static int Range(int min, int max) => random.Next(min, max);
 
         public static float value => (float)random.NextDouble();
     }
