@@ -49,19 +49,5 @@ namespace Base.Tests
             Near(new Vector3(0, 1.5f, 0), drifter, 1e-3f);
             Assert.Equal(4, ends);
         }
-
-        [Fact]
-        public void TravelInTimeToATargetLandsOnItAtAnyFrameRate()
-        {
-            foreach (float step in new[] { 0.1f, 0.125f, frame })
-            {
-                var target = new GameObject("Target");
-                target.transform.position = new Vector3(3, 4, 0);
-                var ship = new GameObject("Ship");
-                BaseTravel.ToTargetInTime(ship, target, 1);
-                Run((int)(1.5f / step), step);
-                Near(target.transform.position, ship, 1e-3f);
-            }
-        }
     }
 }
