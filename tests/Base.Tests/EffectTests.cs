@@ -57,6 +57,16 @@ namespace Base.Tests
         }
 
         [Fact]
+        public void SpinStartsFromTheCurrentAngle()
+        {
+            GameObject g = Cube();
+            g.transform.localEulerAngles = new Vector3(0, 0, 20);
+            BaseSimpleEffects.StartEffect(g, BaseSimpleEffects.EffectType.spinZ, 1, 1, null);
+            Run(1);
+            Assert.Equal(56, g.transform.localEulerAngles.z, 3);
+        }
+
+        [Fact]
         public void Effect2DFadesTheSpriteInByItself()
         {
             GameObject g = Sprite2D();

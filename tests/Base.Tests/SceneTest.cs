@@ -26,7 +26,7 @@ namespace Base.Tests
         protected static Sprite Blank() =>
             Sprite.Create(new Texture2D(100, 100), new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f));
 
-        // position, Euler angles, scale in x and y (the 2D transition keeps scale as a Vector2) and alpha
+        // position, Euler angles, scale in x and y and alpha
         protected static float[] State(GameObject g, float alpha)
         {
             Transform t = g.transform;

@@ -135,6 +135,38 @@ namespace Base.Tests
         }
 
         [Fact]
+        public void OutThenInEndsAtTheOriginalAlpha()
+        {
+            GameObject cube = Cube(), sprite = Sprite2D();
+            BaseTransition.StartTransitionOut(cube, BaseTransition.TransitionOutType.fade, 0, 1, false);
+            BaseTransition2D.StartTransitionOut(sprite, BaseTransition2D.Transition2DOutType.fade, 0, 1, false);
+            Run(11);
+            cube.TransitionIn();
+            sprite.TransitionIn();
+            Run(6);
+            Assert.Equal(1, cube.GetColorAlpha());
+            Assert.Equal(1, sprite.GetColor2DAlha());
+        }
+
+        [Fact]
+        public void Transition2DKeepsZOfPositionAndScale()
+        {
+            GameObject g = Sprite2D();
+            g.transform.position = new Vector3(1, 2, -2);
+            g.transform.localScale = new Vector3(1, 1, 3);
+            BaseTransition2D.StartTransitionIn(g, BaseTransition2D.Transition2DInType.left, 0, 1);
+            Run(5);
+            Assert.Equal(-2, g.transform.position.z);
+            Run(6);
+            BaseTransition2D.StartTransitionOut(g, BaseTransition2D.Transition2DOutType.shrink, 0, 1, false);
+            Run(5);
+            Assert.Equal(3, g.transform.localScale.z);
+            Run(6);
+            Assert.Equal(new Vector3(1, 2, -2).ToString(), g.transform.position.ToString());
+            Assert.Equal(new Vector3(1, 1, 3).ToString(), g.transform.localScale.ToString());
+        }
+
+        [Fact]
         public void TransitionUIComesInFromOffScreenThenLeaves()
         {
             GameObject g = Panel();
@@ -214,6 +246,16 @@ namespace Base.Tests
             Run(11);
             Assert.True(title == null && cube == null);
             Assert.True(plain != null && menu != null && outside.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TransitionOutOnA3DObjectKeepsItUnlessSetToDestroy()
+        {
+            GameObject g = Cube();
+            g.AddComponent<BaseTransition>();
+            Assert.Equal(0.5f, g.TransitionOut());
+            Run(6);
+            Assert.True(g != null && !g.activeSelf);
         }
 
         [Fact]

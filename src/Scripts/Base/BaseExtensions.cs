@@ -758,7 +758,6 @@ namespace Base
 			var t = g.GetComponent<BaseTransition> ();
 			if (t != null)
 			{
-				t.transitionOutDestroy = true;
 				t.StartTransitionOut ();
 				return t.transitionOutWait + t.transitionOutTime;
 			}

@@ -483,8 +483,8 @@ namespace Base
 			time += useScaledTime ? Time.deltaTime : Time.unscaledDeltaTime;
 			if (time >= transitionOutTime + transitionOutWait)
 			{
-				gameObject.SetActive(false);
 				RestoreOriginalData();
+				gameObject.SetActive(false);
 				onTransitionOut = false;
 
 				if (transitionOutDestroy)

@@ -241,7 +241,7 @@ namespace Base
 						}
 						else
 						{
-							ChangeRot(((time - remainingTime) * 360f) / time, originalAngle.y, originalAngle.z);
+							ChangeRot(originalAngle.x + ((time - remainingTime) * 360f) / time, originalAngle.y, originalAngle.z);
 						}
 					break;
 					case EffectType.spinY:		// spin from current pos to +- 360 and finally set orig angle
@@ -264,7 +264,7 @@ namespace Base
 						}
 						else
 						{
-							ChangeRot(originalAngle.x, ((time - remainingTime) * 360f) / time, originalAngle.z);
+							ChangeRot(originalAngle.x, originalAngle.y + ((time - remainingTime) * 360f) / time, originalAngle.z);
 						}
 					break;
 					case EffectType.spinZ:		// spin from current pos to +- 360 and finally set orig angle
@@ -287,7 +287,7 @@ namespace Base
 						}
 						else
 						{
-							ChangeRot(originalAngle.x, originalAngle.y, ((time - remainingTime) * 360f) / time);
+							ChangeRot(originalAngle.x, originalAngle.y, originalAngle.z + ((time - remainingTime) * 360f) / time);
 						}
 					break;
 				}

@@ -204,7 +204,7 @@ namespace Base
                 }
                 if (scaleChange)
                 {
-                    ChangeScale(Vector3.Lerp(otherData.scale, originalData.scale, percent));
+                    ChangeScaleXY(Vector2.Lerp(otherData.scale, originalData.scale, percent));
                 }
                 if (angleChange)
                 {
@@ -212,7 +212,7 @@ namespace Base
                 }
                 if (posChange)
                 {
-                    ChangePos(Vector3.Lerp(otherData.pos, originalData.pos, percent));
+                    ChangePosXY(Vector2.Lerp(otherData.pos, originalData.pos, percent));
                 }
             }
         }
@@ -267,8 +267,8 @@ namespace Base
             time += useScaledTime ? Time.deltaTime : Time.unscaledDeltaTime;
             if (time >= transitionOutTime + transitionOutWait)
             {
-                gameObject.SetActive(false);
                 RestoreOriginalData();
+                gameObject.SetActive(false);
                 onTransitionOut = false;
                 if (transitionOutDestroy)
                 {
@@ -284,7 +284,7 @@ namespace Base
                 }
                 if (scaleChange)
                 {
-                    ChangeScale(Vector3.Lerp(originalData.scale, otherData.scale, percent));
+                    ChangeScaleXY(Vector2.Lerp(originalData.scale, otherData.scale, percent));
                 }
                 if (angleChange)
                 {
@@ -292,7 +292,7 @@ namespace Base
                 }
                 if (posChange)
                 {
-                    ChangePos(Vector3.Lerp(originalData.pos, otherData.pos, percent));
+                    ChangePosXY(Vector2.Lerp(originalData.pos, otherData.pos, percent));
                 }
             }
         }
@@ -321,11 +321,11 @@ namespace Base
             }
             if (posChange)
             {
-                ChangePos(originalData.pos);
+                ChangePosXY(originalData.pos);
             }
             if (scaleChange)
             {
-                ChangeScale(originalData.scale);
+                ChangeScaleXY(originalData.scale);
             }
             if (alphaChange)
             {
