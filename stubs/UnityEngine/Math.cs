@@ -146,6 +146,8 @@ namespace UnityEngine
     {
         public static float Abs(float f) => Math.Abs(f);
 
+        public static float Min(float a, float b) => Math.Min(a, b);
+
         public static float Max(float a, float b) => Math.Max(a, b);
 
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;

@@ -181,7 +181,8 @@ namespace UnityEngine.SceneManagement
             return operation;
         }
 
-        // progress 0.9 a frame later; activated the frame after allowSceneActivation is true
+        // progress 0.9 a frame later; activated the frame after allowSceneActivation is true;
+        // one held from activation holds the loads queued behind it
         internal static void RunFrame()
         {
             foreach (AsyncOperation operation in loading.ToArray())
@@ -201,6 +202,8 @@ namespace UnityEngine.SceneManagement
                             StandIn.DestroyNow(g);
                     }
                 }
+                if (!operation.allowSceneActivation)
+                    break;
             }
         }
     }

@@ -38,9 +38,9 @@ namespace Base.Tests
             icon.transform.position = new Vector3(4, 4, 0);
             icon.AddComponent<SpriteRenderer>();
             icon.AddComponent<Image>().sprite = Sprite.Create(new Texture2D(100, 100), new Rect(0, 0, 100, 100), Vector2.zero);
-            Assert.Equal(new[] { 0f, 1f }, new[] { icon.GetLeft2D(), icon.GetTop2D() });
+            Assert.Equal(new[] { 4f, 5f }, new[] { icon.GetLeft2D(), icon.GetTop2D() });
             icon.SetLeft2D(2);
-            Assert.Equal(6, icon.transform.position.x);
+            Assert.Equal(2, icon.transform.position.x);
 
             var bare = new GameObject("Bare");
             bare.transform.position = new Vector3(7, 8, 0);
@@ -52,6 +52,8 @@ namespace Base.Tests
             var image = new GameObject("Image").AddComponent<Image>();
             image.gameObject.ChangeColor2D(Color.red);
             Assert.Equal(Color.red, image.gameObject.GetColor2D());
+            image.gameObject.SetLeft2D(3);
+            Assert.Equal(3, image.gameObject.GetLeft2D());
         }
 
         [Fact]

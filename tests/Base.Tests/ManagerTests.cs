@@ -29,6 +29,7 @@ namespace Base.Tests
             Assert.False(source.isPlaying);
             sound.PlayOneShotSound(speaker, Clip("bang"), 0.25f);
             Assert.Equal("bang", source.oneShotClip.name);
+            Assert.False(source.isPlaying);
             Assert.Equal(0.25f, source.volume);
 
             // paused: the music fades count unscaled time
@@ -64,6 +65,8 @@ namespace Base.Tests
             Assert.True(music.isPlaying && music.volume < 1);
             Run(10);
             Assert.False(music.isPlaying);
+            sound.PlayMusic(music.clip);
+            Assert.True(music.isPlaying);
         }
 
         [Fact]
@@ -155,6 +158,20 @@ namespace Base.Tests
             Assert.Equal(0.5f, Time.timeScale);
             state.TogglePause();
             Assert.Equal(0, Time.timeScale);
+            state.Pause(true);
+            state.Pause(false);
+            Assert.Equal(0.5f, Time.timeScale);
+        }
+
+        [Fact]
+        public void ASecondLoadBeforeTheFirstEndsStillChangesTheScene()
+        {
+            var prop = new GameObject("Prop");
+            bool loaded = false;
+            StateManager.instance.LoadScene("Level", true);
+            StateManager.instance.LoadScene("Next", true, () => loaded = true);
+            Run(5);
+            Assert.True(loaded && prop == null);
         }
 
         [Fact]

@@ -104,6 +104,7 @@ namespace Base.Tests
             player.TakeDamage(1000);
             player2D.Die();
             Assert.False(player.dead || player2D.dead);
+            Assert.Equal(100, player.health);
 
             Run(7);
             player.lives = player2D.lives = 1;

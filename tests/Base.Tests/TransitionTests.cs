@@ -23,6 +23,44 @@ namespace Base.Tests
                 Assert.True(Same(original, State(g, alpha())));
         }
 
+        // in broken off by out ends hidden, out broken off by in ends shown, both on the original
+        private static void CheckBrokenOff(GameObject g, Func<float> alpha, Action startIn, Action startOut)
+        {
+            float[] original = State(g, alpha());
+            startIn();
+            Run(3);
+            startOut();
+            Run(12);
+            Assert.False(g.activeSelf);
+            Assert.True(Same(original, State(g, alpha())));
+            startIn();
+            Run(12);
+            startOut();
+            Run(3);
+            startIn();
+            Run(12);
+            Assert.True(g.activeSelf);
+            Assert.True(Same(original, State(g, alpha())));
+        }
+
+        [Fact]
+        public void ATransitionBrokenOffByTheOtherEndsOnTheOriginal()
+        {
+            GameObject cube = Cube();
+            CheckBrokenOff(cube, () => cube.GetComponent<MeshRenderer>().material.color.a,
+                () => BaseTransition.StartTransitionIn(cube, BaseTransition.TransitionInType.left, 0, 1),
+                () => BaseTransition.StartTransitionOut(cube, BaseTransition.TransitionOutType.shrink, 0, 1, false));
+            GameObject sprite = Sprite2D();
+            CheckBrokenOff(sprite, () => sprite.GetComponent<SpriteRenderer>().color.a,
+                () => BaseTransition2D.StartTransitionIn(sprite, BaseTransition2D.Transition2DInType.left, 0, 1),
+                () => BaseTransition2D.StartTransitionOut(sprite, BaseTransition2D.Transition2DOutType.shrink, 0, 1, false));
+            GameObject panel = Panel();
+            var group = panel.AddComponent<CanvasGroup>();
+            CheckBrokenOff(panel, () => group.alpha,
+                () => BaseTransitionUI.StartTransitionIn(panel, BaseTransitionUI.TransitionUIInType.left, 0, 1),
+                () => BaseTransitionUI.StartTransitionOut(panel, BaseTransitionUI.TransitionUIOutType.shrink, 0, 1, false));
+        }
+
         [Fact]
         public void TransitionWaitsMovesInThenOutAndIsDestroyed()
         {
@@ -237,6 +275,7 @@ namespace Base.Tests
                 child.transform.SetParent(menu.transform);
             var outside = Cube().AddComponent<BaseTransition>();
             outside.transitionOutAvailable = true;
+            title.SetActive(false);
 
             Assert.Equal(1, BaseQuick.ShowAllWithTransition(menu));
             Assert.True(cubeTransition.onTransitionIn && title.GetComponent<BaseTransition2D>().onTransitionIn);

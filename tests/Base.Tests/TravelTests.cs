@@ -7,7 +7,7 @@ namespace Base.Tests
     {
         private const float frame = 1 / 60f;
 
-        // a travel counted in time moves a whole frame at a time, so it lands within one frame's move
+        // the position is within a tolerance of the expected one
         private static void Near(Vector3 expected, GameObject g, float tolerance) =>
             Assert.True(Vector3.Distance(expected, g.transform.position) <= tolerance, $"{g.transform.position} is not within {tolerance} of {expected}");
 
@@ -47,6 +47,35 @@ namespace Base.Tests
             Near(target.transform.position, toTarget, 0.1f);
             Near(target.transform.position, toTargetInTime, 1e-3f);
             Near(new Vector3(0, 1.5f, 0), drifter, 1e-3f);
+            Assert.Equal(4, ends);
+        }
+
+        [Fact]
+        public void TravelsEndWhenChainedInstantFastOrWithoutTheirTargetAndARedirectLeavesTheTarget()
+        {
+            GameObject chained = new GameObject("Chained"), instant = new GameObject("Instant"), fast = new GameObject("Fast"), orphan = new GameObject("Orphan"),
+                redirected = new GameObject("Redirected");
+            var target = new GameObject("Target");
+            target.transform.position = new Vector3(0, 10.5f, 0);
+            var gone = new GameObject("Gone");
+            gone.transform.position = new Vector3(100, 0, 0);
+            int ends = 0;
+
+            BaseTravel.ToPositionWithSpeed(chained, new Vector3(1, 0, 0), 5, () => BaseTravel.ToPositionWithSpeed(chained, new Vector3(1, 1, 0), 5, () => ends++));
+            BaseTravel.ToPositionInTime(instant, new Vector3(2, 2, 2), 0, () => ends++);
+            Assert.Equal(new Vector3(2, 2, 2), instant.transform.position);
+            Assert.Equal(1, ends);
+            BaseTravel.ToTargetWithSpeed(fast, target, 30, () => ends++);
+            BaseTravel.ToTargetWithSpeed(orphan, gone, 1, () => ends++);
+            BaseTravel.ToTargetWithSpeed(redirected, target, 1);
+            BaseTravel.WithSpeed(redirected, new Vector3(0, 0, -1), 1);
+            Run(2);
+            Object.Destroy(gone);
+            Run(8);
+
+            Near(new Vector3(1, 1, 0), chained, 1e-3f);
+            Near(target.transform.position, fast, 1e-3f);
+            Near(new Vector3(0, 0, -1), redirected, 1e-3f);
             Assert.Equal(4, ends);
         }
     }

@@ -58,7 +58,7 @@ namespace Base
             muteMaster = mute;
             if (immediate)
             {
-                realVolume = mutedVolume;
+                realVolume = mute ? mutedVolume : masterVolume;
             }
         }
 
@@ -98,7 +98,6 @@ namespace Base
                     audioSource.volume = (muteEffects ? 0 : audioSource.volume);
                 }
                 audioSource.PlayOneShot(sound);
-                audioSource.Play();
             }
         }
 
@@ -149,7 +148,7 @@ namespace Base
         }
         public virtual void PlayMusic(AudioClip music, float volume = 1.0f, bool loop = true)
         {
-            if (music != null && musicAudioSource.clip != music)
+            if (music != null && (musicAudioSource.clip != music || !musicAudioSource.isPlaying))
             {
                 lastMusicVolume = volume;
 

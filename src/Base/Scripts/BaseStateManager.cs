@@ -31,13 +31,17 @@ namespace Base
             }
         }
         private float unpausedTimeScale = 1;
+        private AsyncOperation loadingOperation;
 
         public virtual void Pause(bool p)
         {
+            if (!paused)
+            {
+                unpausedTimeScale = Time.timeScale;
+            }
             paused = p;
             if (paused)
             {
-                unpausedTimeScale = Time.timeScale;
                 Time.timeScale = 0;
             }
             else
@@ -52,8 +56,13 @@ namespace Base
         public virtual void LoadScene(string sceneName, bool removeCurrentScene, Action onLoadFunction = null, float waitAfterLoaded = 0, float minLoadTime = 0, bool useScaledTime = false)
         {
             StopCoroutine("WaitForSceneToLoad");
+            if (loadingOperation != null)
+            {
+                loadingOperation.allowSceneActivation = true;
+            }
             AsyncOperation asyncOperation = SceneManager.LoadSceneAsync(sceneName, removeCurrentScene ? LoadSceneMode.Single : LoadSceneMode.Additive);
             asyncOperation.allowSceneActivation = false;
+            loadingOperation = asyncOperation;
             SceneChangeData sceneChangeData = new SceneChangeData(asyncOperation, removeCurrentScene, onLoadFunction, waitAfterLoaded, minLoadTime, useScaledTime);
             StartCoroutine("WaitForSceneToLoad", sceneChangeData);
         }

@@ -5,6 +5,14 @@ namespace Base
 {
 	public static class BaseExtensions
 	{
+		// an Image's sprite bounds, scaled by its transform and placed at its position as a SpriteRenderer's are
+		static Bounds SpriteBounds(Image image)
+		{
+			Bounds b = image.sprite.bounds;
+			Vector3 s = image.transform.localScale;
+			return new Bounds (image.transform.position + new Vector3 (b.center.x * s.x, b.center.y * s.y, 0), new Vector3 (b.size.x * s.x, b.size.y * s.y, 0));
+		}
+
 		public static Vector2 GetSize2D(this GameObject g)
 		{
 			var element = g.GetComponentInChildren<SpriteRenderer> ();
@@ -23,9 +31,9 @@ namespace Base
 				return new Vector2 (element.bounds.center.x, element.bounds.center.y);
 			}
 			var image = g.GetComponentInChildren<Image> ();
-			if (image != null)
+			if (image != null && image.sprite != null)
 			{
-				return new Vector2 (image.sprite.bounds.center.x, image.sprite.bounds.center.y);
+				return new Vector2 (SpriteBounds (image).center.x, SpriteBounds (image).center.y);
 			}
 			return new Vector2 (g.transform.position.x, g.transform.position.y);
 		}
@@ -38,9 +46,9 @@ namespace Base
 				return element.bounds.center.x;
 			}
 			var image = g.GetComponentInChildren<Image> ();
-			if (image != null)
+			if (image != null && image.sprite != null)
 			{
-				return image.sprite.bounds.center.x;
+				return SpriteBounds (image).center.x;
 			}
 			return g.transform.position.x;
 		}
@@ -53,9 +61,9 @@ namespace Base
 				return element.bounds.center.y;
 			}
 			var image = g.GetComponentInChildren<Image> ();
-			if (image != null)
+			if (image != null && image.sprite != null)
 			{
-				return image.sprite.bounds.center.y;
+				return SpriteBounds (image).center.y;
 			}
 			return g.transform.position.y;
 		}
@@ -68,9 +76,9 @@ namespace Base
 				return element.bounds.min.x;
 			}
 			var image = g.GetComponentInChildren<Image> ();
-			if (image != null)
+			if (image != null && image.sprite != null)
 			{
-				return image.sprite.bounds.min.x;
+				return SpriteBounds (image).min.x;
 			}
 			return g.transform.position.x;
 		}
@@ -83,9 +91,9 @@ namespace Base
 				return element.bounds.max.x;
 			}
 			var image = g.GetComponentInChildren<Image> ();
-			if (image != null)
+			if (image != null && image.sprite != null)
 			{
-				return image.sprite.bounds.max.x;
+				return SpriteBounds (image).max.x;
 			}
 			return g.transform.position.x;
 		}
@@ -98,9 +106,9 @@ namespace Base
 				return element.bounds.min.y;
 			}
 			var image = g.GetComponentInChildren<Image> ();
-			if (image != null)
+			if (image != null && image.sprite != null)
 			{
-				return image.sprite.bounds.min.y;
+				return SpriteBounds (image).min.y;
 			}
 			return g.transform.position.y;
 		}
@@ -113,9 +121,9 @@ namespace Base
 				return element.bounds.max.y;
 			}
 			var image = g.GetComponentInChildren<Image> ();
-			if (image != null)
+			if (image != null && image.sprite != null)
 			{
-				return image.sprite.bounds.max.y;
+				return SpriteBounds (image).max.y;
 			}
 			return g.transform.position.y;
 		}
@@ -156,9 +164,9 @@ namespace Base
 				return;
 			}
 			var image = g.GetComponentInChildren<Image> ();
-			if (image != null)
+			if (image != null && image.sprite != null)
 			{
-				ChangePosXY (g, x - (image.sprite.bounds.center.x - g.transform.position.x), y - (image.sprite.bounds.center.y - g.transform.position.y));
+				ChangePosXY (g, x - (SpriteBounds (image).center.x - g.transform.position.x), y - (SpriteBounds (image).center.y - g.transform.position.y));
 				return;
 			}
 			ChangePosXY (g, x, y);
@@ -173,9 +181,9 @@ namespace Base
 				return;
 			}
 			var image = g.GetComponentInChildren<Image> ();
-			if (image != null)
+			if (image != null && image.sprite != null)
 			{
-				ChangePosX (g, x - (image.sprite.bounds.center.x - g.transform.position.x));
+				ChangePosX (g, x - (SpriteBounds (image).center.x - g.transform.position.x));
 				return;
 			}
 			ChangePosX (g, x);
@@ -190,9 +198,9 @@ namespace Base
 				return;
 			}
 			var image = g.GetComponentInChildren<Image> ();
-			if (image != null)
+			if (image != null && image.sprite != null)
 			{
-				ChangePosY (g, y - (image.sprite.bounds.center.y - g.transform.position.y));
+				ChangePosY (g, y - (SpriteBounds (image).center.y - g.transform.position.y));
 				return;
 			}
 			ChangePosY (g, y);
@@ -207,9 +215,9 @@ namespace Base
 				return;
 			}
 			var image = g.GetComponentInChildren<Image> ();
-			if (image != null)
+			if (image != null && image.sprite != null)
 			{
-				ChangePosX (g, left - (image.sprite.bounds.min.x - g.transform.position.x));
+				ChangePosX (g, left - (SpriteBounds (image).min.x - g.transform.position.x));
 				return;
 			}
 			ChangePosX (g, left);
@@ -224,9 +232,9 @@ namespace Base
 				return;
 			}
 			var image = g.GetComponentInChildren<Image> ();
-			if (image != null)
+			if (image != null && image.sprite != null)
 			{
-				ChangePosX (g, right - (image.sprite.bounds.max.x - g.transform.position.x));
+				ChangePosX (g, right - (SpriteBounds (image).max.x - g.transform.position.x));
 				return;
 			}
 			ChangePosX (g, right);
@@ -241,9 +249,9 @@ namespace Base
 				return;
 			}
 			var image = g.GetComponentInChildren<Image> ();
-			if (image != null)
+			if (image != null && image.sprite != null)
 			{
-				ChangePosY (g, bottom - (image.sprite.bounds.min.y - g.transform.position.y));
+				ChangePosY (g, bottom - (SpriteBounds (image).min.y - g.transform.position.y));
 				return;
 			}
 			ChangePosY (g, bottom);
@@ -258,9 +266,9 @@ namespace Base
 				return;
 			}
 			var image = g.GetComponentInChildren<Image> ();
-			if (image != null)
+			if (image != null && image.sprite != null)
 			{
-				ChangePosY (g, top - (image.sprite.bounds.max.y - g.transform.position.y));
+				ChangePosY (g, top - (SpriteBounds (image).max.y - g.transform.position.y));
 				return;
 			}
 			ChangePosY (g, top);

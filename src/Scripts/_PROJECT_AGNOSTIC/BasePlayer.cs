@@ -107,6 +107,9 @@ namespace Base
     }
 
     public virtual void TakeDamage (float damage) {
+      if (invulnerable) {
+        return;
+      }
       health -= damage;
       if (health <= 0) {
         health = 0;

@@ -276,6 +276,11 @@ namespace Base
 		{						
 			if (!onTransitionIn)
 			{
+				if (onTransitionOut)
+				{
+					RestoreOriginalData();
+					onTransitionOut = false;
+				}
 				gameObject.SetActive(true);
 				transitionInAutoStart = false;
 				onTransitionIn = true;
@@ -408,6 +413,10 @@ namespace Base
 				if (gameObject.activeSelf)
 				{
 					transitionOutAutoStart = false;
+					if (onTransitionIn)
+					{
+						RestoreOriginalData();
+					}
 					onTransitionOut = true;		
 					onTransitionIn = false;
 

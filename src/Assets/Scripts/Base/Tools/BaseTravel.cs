@@ -29,7 +29,8 @@ namespace Base
                     
                     if (totalTime == 0)
                     {
-                        ChangePos(transform.position.x + speed * dir.normalized.x * (useScaledTime ? Time.deltaTime : Time.unscaledDeltaTime), transform.position.y + speed * dir.normalized.y * (useScaledTime ? Time.deltaTime : Time.unscaledDeltaTime), transform.position.z + speed * dir.normalized.z * (useScaledTime ? Time.deltaTime : Time.unscaledDeltaTime));
+                        float step = Mathf.Min(speed * (useScaledTime ? Time.deltaTime : Time.unscaledDeltaTime), dir.magnitude);
+                        ChangePos(transform.position.x + step * dir.normalized.x, transform.position.y + step * dir.normalized.y, transform.position.z + step * dir.normalized.z);
                         if (Vector3.Distance(transform.position, target.transform.position) < .1f)
                         {
                             EndTravel();
@@ -47,12 +48,14 @@ namespace Base
                         }
                     }
                 }
-                else if (totalTime == 0 || currentTime < totalTime)
+                else if ((totalTime == 0 && speed == 0) || currentTime < totalTime)
                 {
                     ChangePos(transform.position.x + speedX * (useScaledTime ? Time.deltaTime : Time.unscaledDeltaTime), transform.position.y + speedY * (useScaledTime ? Time.deltaTime : Time.unscaledDeltaTime), transform.position.z + speedZ * (useScaledTime ? Time.deltaTime : Time.unscaledDeltaTime));
                 }
                 else
                 {
+                    float rest = Mathf.Max(0, totalTime - currentTime + (useScaledTime ? Time.deltaTime : Time.unscaledDeltaTime));
+                    ChangePos(transform.position.x + speedX * rest, transform.position.y + speedY * rest, transform.position.z + speedZ * rest);
                     EndTravel();
                 }
             }
@@ -61,15 +64,16 @@ namespace Base
         protected virtual void EndTravel()
         {
             onTheMove = false;
-            if (endFunc != null)
-            {
-                endFunc();
-            }
+            System.Action func = endFunc;
             target = null;
             endFunc = null;
             totalTime = 0;
             currentTime = 0;
             speed = 0;
+            if (func != null)
+            {
+                func();
+            }
         }
 
         /// <summary>
@@ -89,6 +93,7 @@ namespace Base
         public virtual void ToPositionWithSpeed(Vector3 pos, float speed, System.Action endFunction = null)
         {
             onTheMove = true;
+            target = null;
             Vector3 dir = new Vector3(pos.x - transform.position.x, pos.y - transform.position.y, pos.z - transform.position.z);
             float time = dir.magnitude / speed;
             speedX = speed * dir.normalized.x;
@@ -97,6 +102,11 @@ namespace Base
             totalTime = time;
             currentTime = 0;
             endFunc = endFunction;
+            if (totalTime == 0)
+            {
+                ChangePos(pos);
+                EndTravel();
+            }
         }
 
         /// <summary>
@@ -116,6 +126,7 @@ namespace Base
         public virtual void ToPositionInTime(Vector3 pos, float time, System.Action endFunction = null)
         {
             onTheMove = true;
+            target = null;
             Vector3 dir = new Vector3(pos.x - transform.position.x, pos.y - transform.position.y, pos.z - transform.position.z);
             float speed = dir.magnitude / time;
             speedX = speed * dir.normalized.x;
@@ -124,6 +135,11 @@ namespace Base
             totalTime = time;
             currentTime = 0;
             endFunc = endFunction;
+            if (totalTime == 0)
+            {
+                ChangePos(pos);
+                EndTravel();
+            }
         }
 
         /// <summary>
@@ -143,6 +159,8 @@ namespace Base
         public virtual void WithSpeedInTime(Vector3 dir, float speed, float time, System.Action endFunction = null)
         {
             onTheMove = true;
+            target = null;
+            this.speed = 0;
             speedX = speed * dir.normalized.x;
             speedY = speed * dir.normalized.y;
             speedZ = speed * dir.normalized.z;
@@ -154,7 +172,7 @@ namespace Base
         /// <summary>
         /// 以速度方向移动
         /// </summary>
-        public static BaseTravel WithSpeed(GameObject g, Vector2 dir, float speed, System.Action endFunction = null)
+        public static BaseTravel WithSpeed(GameObject g, Vector3 dir, float speed, System.Action endFunction = null)
         {
 			var t = g.GetComponent<BaseTravel>();
 			if (t == null)
@@ -168,6 +186,8 @@ namespace Base
         public virtual void WithSpeed(Vector3 dir, float speed, System.Action endFunction = null)
         {
 			onTheMove = true;
+			target = null;
+			this.speed = 0;
 			speedX = speed * dir.normalized.x;
 			speedY = speed * dir.normalized.y;
 			speedZ = speed * dir.normalized.z;

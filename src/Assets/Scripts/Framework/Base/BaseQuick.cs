@@ -57,7 +57,7 @@ namespace Base
 			float transitionTime = 0f;
 			float workTime = 0f;
 			
-			var itr = UnityEngine.Object.FindObjectsOfType<GameObject>();
+			var itr = UnityEngine.Object.FindObjectsOfType<GameObject>(true);
 			foreach(var o in itr) 
 			{
 				if(parent == null || o.transform.IsChildOf(parent.transform))

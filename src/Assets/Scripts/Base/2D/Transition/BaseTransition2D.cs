@@ -129,6 +129,11 @@ namespace Base
         {
             if (!onTransitionIn || !gameObject.activeSelf)
             {
+                if (onTransitionOut)
+                {
+                    RestoreOriginalData();
+                    onTransitionOut = false;
+                }
                 gameObject.SetActive(true);
                 transitionInAutoStart = false;
                 onTransitionIn = true;
@@ -222,6 +227,10 @@ namespace Base
             if (!onTransitionOut && gameObject.activeSelf)
             {
                 transitionOutAutoStart = false;
+                if (onTransitionIn)
+                {
+                    RestoreOriginalData();
+                }
                 onTransitionOut = true;
                 onTransitionIn = false;
                 time = 0;

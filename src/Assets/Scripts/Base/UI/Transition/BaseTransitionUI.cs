@@ -144,6 +144,10 @@ namespace Base
 
                 canvasGroup.interactable = false;
                 transitionInAutoStart = false;
+                if (onTransitionOut)
+                {
+                    RestoreOriginal();
+                }
                 onTransitionIn = true;
                 onTransitionOut = false;
                 time = 0;
@@ -237,6 +241,10 @@ namespace Base
                 Init();
 
                 canvasGroup.interactable = false;
+                if (onTransitionIn)
+                {
+                    RestoreOriginal();
+                }
                 onTransitionOut = true;
                 onTransitionIn = false;
                 time = 0;
