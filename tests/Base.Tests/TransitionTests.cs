@@ -27,20 +27,20 @@ namespace Base.Tests
         private static void CheckBrokenOff(GameObject g, Func<float> alpha, Action startIn, Action startOut)
         {
             float[] original = State(g, alpha());
+            void BreakOff(Action first, Action second, bool shown)
+            {
+                first();
+                Run(3);
+                second();
+                Run(12);
+                Assert.Equal(shown, g.activeSelf);
+                Assert.True(Same(original, State(g, alpha())));
+            }
+
+            BreakOff(startIn, startOut, false);
             startIn();
-            Run(3);
-            startOut();
             Run(12);
-            Assert.False(g.activeSelf);
-            Assert.True(Same(original, State(g, alpha())));
-            startIn();
-            Run(12);
-            startOut();
-            Run(3);
-            startIn();
-            Run(12);
-            Assert.True(g.activeSelf);
-            Assert.True(Same(original, State(g, alpha())));
+            BreakOff(startOut, startIn, true);
         }
 
         [Fact]
