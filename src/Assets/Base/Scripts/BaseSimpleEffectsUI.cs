@@ -406,8 +406,8 @@ namespace Base
 		protected virtual void SaveOriginal()
 		{
 			originalAngle = rectTransform.localEulerAngles.z;
-			originalPos = 1.0f * rectTransform.position;
-			originalScale = 1.0f * rectTransform.localScale;		
+			originalPos = rectTransform.position;
+			originalScale = rectTransform.localScale;		
 			originalAlpha = canvasGroup.alpha;		
 
 			onEffect = true;

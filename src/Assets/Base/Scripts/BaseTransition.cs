@@ -528,9 +528,9 @@ namespace Base
 		/// </summary>
 		protected virtual void SaveOriginalData()
 		{
-			originalData.angle = 1.0f * transform.localEulerAngles;
-			originalData.pos = 1.0f * transform.position;
-			originalData.scale = 1.0f * transform.localScale;
+			originalData.angle = transform.localEulerAngles;
+			originalData.pos = transform.position;
+			originalData.scale = transform.localScale;
 			originalData.alpha = GetColorAlpha();
 		}
 
@@ -539,9 +539,9 @@ namespace Base
 		/// </summary>
 		protected virtual void InitOtherData()
 		{
-			otherData.angle = 1.0f * transform.localEulerAngles;
-			otherData.pos = 1.0f * transform.position;
-			otherData.scale = 1.0f * transform.localScale;
+			otherData.angle = transform.localEulerAngles;
+			otherData.pos = transform.position;
+			otherData.scale = transform.localScale;
 			otherData.alpha = GetColorAlpha();
 		}
 

@@ -297,9 +297,9 @@ namespace Base
 		// save original values
 		protected virtual void SaveOriginal()
 		{
-			originalAngle = 1 * this.transform.localEulerAngles;
-			originalPos = 1 * this.transform.position;
-			originalScale = 1 * this.transform.localScale;
+			originalAngle = this.transform.localEulerAngles;
+			originalPos = this.transform.position;
+			originalScale = this.transform.localScale;
 			originalAlpha = GetColorAlpha();					
 			onEffect = true;
 		}

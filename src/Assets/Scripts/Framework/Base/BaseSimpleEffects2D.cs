@@ -241,8 +241,8 @@ namespace Base
 		protected virtual void SaveOriginal()
 		{
 			originalAngle = this.transform.localEulerAngles.z;
-			originalPos = (Vector2)(1 * this.transform.position);
-			originalScale = (Vector2)(1 * this.transform.localScale);
+			originalPos = this.transform.position;
+			originalScale = this.transform.localScale;
 			originalAlpha = GetColor2DAlpha();					
 			onEffect = true;
 		}

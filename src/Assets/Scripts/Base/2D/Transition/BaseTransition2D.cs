@@ -309,16 +309,16 @@ namespace Base
         protected virtual void SaveOriginal()
         {
             originalData.angle = transform.localEulerAngles.z;
-            originalData.pos = 1 * transform.position;
-            originalData.scale = 1 * transform.localScale;
+            originalData.pos = transform.position;
+            originalData.scale = transform.localScale;
             originalData.alpha = GetColor2DAlpha();
         }
 
         protected virtual void InitOtherData()
         {
             otherData.angle = transform.localEulerAngles.z;
-            otherData.pos = 1 * transform.position;
-            otherData.scale = 1 * transform.localScale;
+            otherData.pos = transform.position;
+            otherData.scale = transform.localScale;
             otherData.alpha = GetColor2DAlpha();
         }
 

@@ -324,37 +324,37 @@ namespace Base
 
         protected virtual void SaveOriginalData()
         {
-            originalData.angle = 1 * rectTransform.localEulerAngles;
-            originalData.pos = 1 * rectTransform.position;
-            originalData.scale = 1 * rectTransform.localScale;
-            originalData.alpha = 1 * canvasGroup.alpha;
+            originalData.angle = rectTransform.localEulerAngles;
+            originalData.pos = rectTransform.position;
+            originalData.scale = rectTransform.localScale;
+            originalData.alpha = canvasGroup.alpha;
         }
 
         protected virtual void InitOtherData()
         {
-            otherData.angle = 1 * rectTransform.localEulerAngles;
-            otherData.pos = 1 * rectTransform.position;
-            otherData.scale = 1 * rectTransform.localScale;
-            otherData.alpha = 1 * canvasGroup.alpha;
+            otherData.angle = rectTransform.localEulerAngles;
+            otherData.pos = rectTransform.position;
+            otherData.scale = rectTransform.localScale;
+            otherData.alpha = canvasGroup.alpha;
         }
 
         protected virtual void RestoreOriginal()
         {
             if (alphaChange)
             {
-                canvasGroup.alpha = 1 * originalData.alpha;
+                canvasGroup.alpha = originalData.alpha;
             }
             if (scaleChange)
             {
-                rectTransform.localScale = 1 * originalData.scale;
+                rectTransform.localScale = originalData.scale;
             }
             if (angleChange)
             {
-                rectTransform.localEulerAngles = 1 * originalData.angle;
+                rectTransform.localEulerAngles = originalData.angle;
             }
             if (posChange)
             {
-                rectTransform.position = 1 * originalData.pos;
+                rectTransform.position = originalData.pos;
             }
         }
     }
