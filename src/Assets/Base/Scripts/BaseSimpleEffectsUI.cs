@@ -314,8 +314,8 @@ namespace Base
 						}
 						else
 						{						
-							float num = (useScaledTime ? Time.deltaTime : Time.unscaledDeltaTime) * (originalAlpha / 2.0f / (time / 2.0f));
-							canvasGroup.alpha += (first ? -num : num);
+							float alphaDelta = (useScaledTime ? Time.deltaTime : Time.unscaledDeltaTime) * (originalAlpha / 2.0f / (time / 2.0f));
+							canvasGroup.alpha += (first ? -alphaDelta : alphaDelta);
 						}
 						break;
 					case EffectUIType.pulse:
@@ -349,9 +349,9 @@ namespace Base
 						}
 						else
 						{						
-							Vector2 aux = (useScaledTime ? Time.deltaTime : Time.unscaledDeltaTime) * (originalScale / 8.0f / (time / 2.0f));
-							rectTransform.localScale = new Vector3(rectTransform.localScale.x + (first ? aux.x : -aux.x),
-								rectTransform.localScale.y + (first ? aux.y : -aux.y), rectTransform.localScale.z);
+							Vector2 deltaPulse = (useScaledTime ? Time.deltaTime : Time.unscaledDeltaTime) * (originalScale / 8.0f / (time / 2.0f));
+							rectTransform.localScale = new Vector3(rectTransform.localScale.x + (first ? deltaPulse.x : -deltaPulse.x),
+								rectTransform.localScale.y + (first ? deltaPulse.y : -deltaPulse.y), rectTransform.localScale.z);
 						}
 						break;
 					case EffectUIType.shake:
