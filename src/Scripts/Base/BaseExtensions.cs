@@ -740,72 +740,72 @@ namespace Base
 
 		public static float TransitionIn(this GameObject g)
 		{
-			var t = g.GetComponent<BaseTransition> ();
-			if (t != null)
+			var transition = g.GetComponent<BaseTransition> ();
+			if (transition != null)
 			{
-				t.StartTransitionIn ();
-				return t.transitionInWait + t.transitionInTime;
+				transition.StartTransitionIn ();
+				return transition.transitionInWait + transition.transitionInTime;
 			}
-			var t2 = g.GetComponent<BaseTransitionUI> ();
-			if (t2 != null)
+			var transitionUI = g.GetComponent<BaseTransitionUI> ();
+			if (transitionUI != null)
 			{
-				t2.StartTransitionIn ();
-				return t2.transitionInWait + t2.transitionInTime;
+				transitionUI.StartTransitionIn ();
+				return transitionUI.transitionInWait + transitionUI.transitionInTime;
 			}
-			var t3 = g.GetComponent<BaseTransition2D> ();
-			if (t3 != null)
+			var transition2D = g.GetComponent<BaseTransition2D> ();
+			if (transition2D != null)
 			{
-				t3.StartTransitionIn ();
-				return t3.transitionInWait + t3.transitionInTime;
+				transition2D.StartTransitionIn ();
+				return transition2D.transitionInWait + transition2D.transitionInTime;
 			}
 			return 0f;
 		}
 
 		public static float TransitionOut(this GameObject g)
 		{
-			var t = g.GetComponent<BaseTransition> ();
-			if (t != null)
+			var transition = g.GetComponent<BaseTransition> ();
+			if (transition != null)
 			{
-				t.StartTransitionOut ();
-				return t.transitionOutWait + t.transitionOutTime;
+				transition.StartTransitionOut ();
+				return transition.transitionOutWait + transition.transitionOutTime;
 			}
-			var t2 = g.GetComponent<BaseTransitionUI> ();
-			if (t2 != null)
+			var transitionUI = g.GetComponent<BaseTransitionUI> ();
+			if (transitionUI != null)
 			{
-				t2.StartTransitionOut ();
-				return t2.transitionOutWait + t2.transitionOutTime;
+				transitionUI.StartTransitionOut ();
+				return transitionUI.transitionOutWait + transitionUI.transitionOutTime;
 			}
-			var t3 = g.GetComponent<BaseTransition2D> ();
-			if (t3 != null)
+			var transition2D = g.GetComponent<BaseTransition2D> ();
+			if (transition2D != null)
 			{
-				t3.StartTransitionOut ();
-				return t3.transitionOutWait + t3.transitionOutTime;
+				transition2D.StartTransitionOut ();
+				return transition2D.transitionOutWait + transition2D.transitionOutTime;
 			}
 			return 0f;
 		}
 
 		public static float RemoveWithTransition(this GameObject g, bool destroyOnEnd, bool destroyIfNoTransition)
 		{
-			var t = g.GetComponent<BaseTransition> ();
-			if (t != null && t.transitionOutAvailable)
+			var transition = g.GetComponent<BaseTransition> ();
+			if (transition != null && transition.transitionOutAvailable)
 			{
-				t.transitionOutDestroy = destroyOnEnd;
-				t.StartTransitionOut ();
-				return t.transitionOutWait + t.transitionOutTime;
+				transition.transitionOutDestroy = destroyOnEnd;
+				transition.StartTransitionOut ();
+				return transition.transitionOutWait + transition.transitionOutTime;
 			}
-			var t2 = g.GetComponent<BaseTransitionUI> ();
-			if (t2 != null && t2.transitionOutAvailable)
+			var transitionUI = g.GetComponent<BaseTransitionUI> ();
+			if (transitionUI != null && transitionUI.transitionOutAvailable)
 			{
-				t2.transitionOutDestroy = destroyOnEnd;
-				t2.StartTransitionOut ();
-				return t2.transitionOutWait + t2.transitionOutTime;
+				transitionUI.transitionOutDestroy = destroyOnEnd;
+				transitionUI.StartTransitionOut ();
+				return transitionUI.transitionOutWait + transitionUI.transitionOutTime;
 			}
-			var t3 = g.GetComponent<BaseTransition2D> ();
-			if (t3 != null && t3.transitionOutAvailable)
+			var transition2D = g.GetComponent<BaseTransition2D> ();
+			if (transition2D != null && transition2D.transitionOutAvailable)
 			{
-				t3.transitionOutDestroy = destroyOnEnd;
-				t3.StartTransitionOut ();
-				return t3.transitionOutWait + t3.transitionOutTime;
+				transition2D.transitionOutDestroy = destroyOnEnd;
+				transition2D.StartTransitionOut ();
+				return transition2D.transitionOutWait + transition2D.transitionOutTime;
 			}
 			if(destroyIfNoTransition)
 			{
