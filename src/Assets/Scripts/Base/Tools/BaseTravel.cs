@@ -95,11 +95,10 @@ namespace Base
             onTheMove = true;
             target = null;
             Vector3 dir = new Vector3(pos.x - transform.position.x, pos.y - transform.position.y, pos.z - transform.position.z);
-            float time = dir.magnitude / speed;
             speedX = speed * dir.normalized.x;
             speedY = speed * dir.normalized.y;
             speedZ = speed * dir.normalized.z;
-            totalTime = time;
+            totalTime = dir.magnitude / speed;
             currentTime = 0;
             endFunc = endFunction;
             if (totalTime == 0)

@@ -14,14 +14,10 @@ namespace Base
 				yield return new WaitForSeconds(delay);
 			else
 			{
-				while (true)
+				float pauseEndTime = Time.realtimeSinceStartup + delay;
+				while (Time.realtimeSinceStartup < pauseEndTime)
 				{
-					float pauseEndTime = Time.realtimeSinceStartup + delay;
-					while (Time.realtimeSinceStartup < pauseEndTime)
-					{
-						yield return 0;
-					}
-					break;
+					yield return 0;
 				}
 			}
 		}
