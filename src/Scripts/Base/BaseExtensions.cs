@@ -33,7 +33,7 @@ namespace Base
 			var image = g.GetComponentInChildren<Image> ();
 			if (image != null && image.sprite != null)
 			{
-				return new Vector2 (SpriteBounds (image).center.x, SpriteBounds (image).center.y);
+				return SpriteBounds (image).center;
 			}
 			return new Vector2 (g.transform.position.x, g.transform.position.y);
 		}
@@ -166,7 +166,8 @@ namespace Base
 			var image = g.GetComponentInChildren<Image> ();
 			if (image != null && image.sprite != null)
 			{
-				ChangePosXY (g, x - (SpriteBounds (image).center.x - g.transform.position.x), y - (SpriteBounds (image).center.y - g.transform.position.y));
+				Vector3 center = SpriteBounds (image).center;
+				ChangePosXY (g, x - (center.x - g.transform.position.x), y - (center.y - g.transform.position.y));
 				return;
 			}
 			ChangePosXY (g, x, y);
